@@ -46,7 +46,7 @@ public class Capture : MonoBehaviour
 	}
 
 	IEnumerator animateEnd (bool stinflyWon){
-		yield return new WaitForSeconds(BossAnimations.PlayAnimation ((stinflyWon)? BossAnimations.AnimationList.Capture_Win : BossAnimations.AnimationList.Death, false));
+		yield return new WaitForSeconds(BossAnimations.PlayAnimation ((stinflyWon)? BossAnimations.AnimationList.HandStinflyWin : BossAnimations.AnimationList.HandStinflyLose, false));
 	
 		Gameplay.captureEnd ();
 		// Disables again so a later capture event starts from the same state.

@@ -51,7 +51,7 @@ public class ScoreManager : MonoBehaviour
 	{
 		switch( type )
 		{
-		case Boss.DamageType.normal:
+		case Boss.DamageType.projectile01:
 			score += 10;
 			sequence++;
 			// A normal hit opens the combo window for comboTime seconds.
