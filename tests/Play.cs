@@ -11,24 +11,35 @@ public class Play {
 
 	/// <summary>The persistent objects, then the level, loaded at the end of the first frame.</summary>
 	public Play(string level = null, Options options = null) {
-		Host.trace = null;
-		Example.Setup(options);
 		Host.trace = line => trace.Add(Host.time.ToString("0.00") + " " + line);
+		Example.Setup(options);
 		if (level != null) Example.Start(level);
 	}
 
-	public Play Run(float seconds) {
-		Host.Run(seconds);
+	Script script = new Script();
+
+	/// <summary>Input lines as in the example's input files, times counted from the start.</summary>
+	public Play Input(params string[] lines) {
+		script = Script.Load(lines);
 		return this;
 	}
 
-	public Play Tap(string name) {
-		Host.Press(name);
-		Host.Frame();
-		Host.Release(name);
-		Host.Frame();
+	/// <summary>Frames, with the input applied before each, as the example runs them.</summary>
+	public Play Run(float seconds) {
+		for (int i = (int)System.Math.Round(seconds / Host.dt); i > 0; i--) {
+			script.Apply(Host.time);
+			Host.Frame();
+		}
 		return this;
 	}
+
+	/// <summary>Runs until that game time.</summary>
+	public Play Until(float time) => Run(time - Host.time);
+
+	public static T Get<T>(string name) where T : Component => GameObject.Find(name).GetComponent<T>();
+
+	public static T Field<T>(object target, string name) =>
+		(T)target.GetType().GetField(name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public).GetValue(target);
 
 	/// <summary>Trace lines of that kind (and text), time stamps left out.</summary>
 	public List<string> Lines(string start) =>

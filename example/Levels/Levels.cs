@@ -4,6 +4,13 @@ using UnityEngine;
 
 public static partial class Levels {
 	public static void Register() {
+		Host.Level("Loading", Loading);
+		Host.Level("TheEscape", TheEscape);
+		Host.Level("Transform", Transform);
+		Host.Level("TheBatle01", TheBatle01);
+		Host.Level("Forest01", Forest01);
+		Host.Level("TheRun01", TheRun01);
+		Host.Level("HeadLook", HeadLook);
 	}
 
 	/// <summary>What the game's first level creates and keeps: the music, the logo, the full screen button and the page's language.</summary>
