@@ -46,41 +46,55 @@ public class NonAffectedJoints
 /// </summary>
 public class HeadLookController : MonoBehaviour
 {
-	public BendingSegment[] segments;
-	public NonAffectedJoints[] nonAffectedJoints;
+	public BendingSegment[] segments = new BendingSegment[0];
+	public NonAffectedJoints[] nonAffectedJoints = new NonAffectedJoints[0];
 	public Vector3 headLookVector = Vector3.forward;
 	public Vector3 headUpVector = Vector3.up;
 	public Transform target;
 	public float effect = 1;
 	
 	/// <summary>
-	/// Local rotations of the non-affected joints taken in Start. They are put back each frame
-	/// with the chains, because a joint turned back in world space changes its local rotation.
+	/// Local rotations of the non-affected joints at Start, and their world rotations before this
+	/// frame's bending.
 	/// </summary>
 	private Quaternion[] jointOrigRotations;
-	
-	/// <summary>
-	/// World rotations of the non-affected joints before this frame's bending.
-	/// </summary>
 	private Quaternion[] jointPoses;
 	
+	/// <summary>
+	/// Each chain runs from lastTransform up to firstTransform. The head's look and up axes are taken
+	/// in the space of firstTransform's parent.
+	/// </summary>
 	void Start()
 	{
-		if (segments != null)
+		foreach (BendingSegment segment in segments)
 		{
-			for (int i = 0; i < segments.Length; i++)
+			segment.chainLength = 1;
+			for (Transform bone = segment.lastTransform; bone != segment.firstTransform; bone = bone.parent)
 			{
-				if (segments[i] != null)
-				{
-					SetupSegment(segments[i]);
-				}
+				segment.chainLength++;
 			}
+			segment.origRotations = new Quaternion[segment.chainLength];
+			Transform t = segment.lastTransform;
+			for (int i = 0; i < segment.chainLength; i++, t = t.parent)
+			{
+				segment.origRotations[i] = t.localRotation;
+			}
+			Quaternion toParent = Quaternion.Inverse(ParentRotation(segment));
+			segment.referenceLookDir = (toParent * (segment.lastTransform.rotation * headLookVector)).normalized;
+			segment.referenceUpDir = Vector3.ProjectOnPlane(toParent * (segment.lastTransform.rotation * headUpVector), segment.referenceLookDir).normalized;
+			segment.dirUp = segment.referenceUpDir;
 		}
-		SetupJoints();
+		jointOrigRotations = new Quaternion[nonAffectedJoints.Length];
+		jointPoses = new Quaternion[nonAffectedJoints.Length];
+		for (int i = 0; i < nonAffectedJoints.Length; i++)
+		{
+			jointOrigRotations[i] = nonAffectedJoints[i].joint.localRotation;
+		}
 	}
 	
 	/// <summary>
-	/// Runs after animation. Nothing runs while disabled, so the bones keep the pose they have.
+	/// Runs after animation; disabled, it leaves the bones as they are. The stand-in engine does not
+	/// animate bones, so each frame starts again from the pose taken at Start.
 	/// </summary>
 	void LateUpdate()
 	{
@@ -88,189 +102,47 @@ public class HeadLookController : MonoBehaviour
 		{
 			return;
 		}
-		
-		// The stand-in does not animate bones, so each frame starts again from the rest pose taken
-		// in Start; without this the bends would add up frame after frame.
-		if (segments != null)
+		foreach (BendingSegment segment in segments)
 		{
-			for (int i = 0; i < segments.Length; i++)
+			Transform t = segment.lastTransform;
+			for (int i = 0; i < segment.chainLength; i++, t = t.parent)
 			{
-				BendingSegment segment = segments[i];
-				if (segment == null)
-				{
-					continue;
-				}
-				if (segment.origRotations == null)
-				{
-					SetupSegment(segment);
-				}
-				RestoreSegment(segment);
+				t.localRotation = segment.origRotations[i];
 			}
 		}
-		
-		int jointCount = nonAffectedJoints == null ? 0 : nonAffectedJoints.Length;
-		if (jointOrigRotations == null || jointOrigRotations.Length != jointCount)
+		for (int i = 0; i < nonAffectedJoints.Length; i++)
 		{
-			SetupJoints();
+			nonAffectedJoints[i].joint.localRotation = jointOrigRotations[i];
+			jointPoses[i] = nonAffectedJoints[i].joint.rotation;
 		}
-		for (int i = 0; i < jointCount; i++)
+		foreach (BendingSegment segment in segments)
 		{
-			NonAffectedJoints joint = nonAffectedJoints[i];
-			if (joint == null || joint.joint == null)
-			{
-				continue;
-			}
-			joint.joint.localRotation = jointOrigRotations[i];
-			jointPoses[i] = joint.joint.rotation;
+			BendSegment(segment);
 		}
-		
-		// Segments bend in array order; a later segment whose parent an earlier one turned measures
-		// its angles from the already bent parent.
-		if (segments != null)
+		for (int i = 0; i < nonAffectedJoints.Length; i++)
 		{
-			for (int i = 0; i < segments.Length; i++)
-			{
-				if (segments[i] != null)
-				{
-					BendSegment(segments[i]);
-				}
-			}
-		}
-		
-		for (int i = 0; i < jointCount; i++)
-		{
-			NonAffectedJoints joint = nonAffectedJoints[i];
-			if (joint == null || joint.joint == null)
-			{
-				continue;
-			}
-			joint.joint.rotation = Quaternion.Slerp(joint.joint.rotation, jointPoses[i], joint.effect);
-		}
-	}
-	
-	/// <summary>
-	/// Finds the chain from lastTransform up to firstTransform, stores its local rotations and takes
-	/// the head's look and up axes in the space of firstTransform's parent. A segment whose chain is
-	/// broken gets chainLength 0 and is skipped.
-	/// </summary>
-	private void SetupSegment(BendingSegment segment)
-	{
-		segment.chainLength = 0;
-		segment.origRotations = new Quaternion[0];
-		segment.angleH = 0;
-		segment.angleV = 0;
-		
-		if (segment.firstTransform == null || segment.lastTransform == null)
-		{
-			Debug.Log("HeadLookController: a segment lacks firstTransform or lastTransform.");
-			return;
-		}
-		
-		int length = 1;
-		Transform bone = segment.lastTransform;
-		while (bone != segment.firstTransform)
-		{
-			bone = bone.parent;
-			if (bone == null)
-			{
-				Debug.Log("HeadLookController: a segment's firstTransform is not a parent of its lastTransform.");
-				return;
-			}
-			length++;
-		}
-		
-		Quaternion toParent = Quaternion.Inverse(ParentRotation(segment));
-		Vector3 look = toParent * (segment.lastTransform.rotation * headLookVector);
-		if (look.magnitude < 0.0001f)
-		{
-			Debug.Log("HeadLookController: headLookVector must not be zero.");
-			return;
-		}
-		look = look.normalized;
-		Vector3 up = toParent * (segment.lastTransform.rotation * headUpVector);
-		// Only the part of the up axis square to the look axis counts.
-		up = up - look * Vector3.Dot(up, look);
-		if (up.magnitude < 0.0001f)
-		{
-			Debug.Log("HeadLookController: headUpVector must not be zero or parallel to headLookVector.");
-			return;
-		}
-		up = up.normalized;
-		segment.referenceLookDir = look;
-		segment.referenceUpDir = up;
-		segment.dirUp = up;
-		
-		segment.origRotations = new Quaternion[length];
-		bone = segment.lastTransform;
-		for (int i = 0; i < length; i++)
-		{
-			segment.origRotations[i] = bone.localRotation;
-			bone = bone.parent;
-		}
-		segment.chainLength = length;
-	}
-	
-	/// <summary>
-	/// Stores the local rotations of the non-affected joints.
-	/// </summary>
-	private void SetupJoints()
-	{
-		int count = nonAffectedJoints == null ? 0 : nonAffectedJoints.Length;
-		jointOrigRotations = new Quaternion[count];
-		jointPoses = new Quaternion[count];
-		for (int i = 0; i < count; i++)
-		{
-			if (nonAffectedJoints[i] != null && nonAffectedJoints[i].joint != null)
-			{
-				jointOrigRotations[i] = nonAffectedJoints[i].joint.localRotation;
-			}
-		}
-	}
-	
-	/// <summary>
-	/// Puts the chain back to the local rotations taken in Start, from lastTransform up.
-	/// </summary>
-	private void RestoreSegment(BendingSegment segment)
-	{
-		Transform bone = segment.lastTransform;
-		for (int i = 0; i < segment.chainLength; i++)
-		{
-			bone.localRotation = segment.origRotations[i];
-			bone = bone.parent;
+			Transform joint = nonAffectedJoints[i].joint;
+			joint.rotation = Quaternion.Slerp(joint.rotation, jointPoses[i], nonAffectedJoints[i].effect);
 		}
 	}
 	
 	/// <summary>
 	/// Eases the segment's angles toward the target and turns each bone of the chain by an equal
-	/// share of the bend, so the whole chain adds up to it.
+	/// share, so the last bone turns by the whole bend.
 	/// </summary>
 	private void BendSegment(BendingSegment segment)
 	{
-		if (segment.chainLength == 0)
-		{
-			return;
-		}
-		
 		Quaternion parentRotation = ParentRotation(segment);
 		Vector3 look = segment.referenceLookDir;
 		Vector3 up = segment.referenceUpDir;
 		Vector3 right = Vector3.Cross(up, look);
 		
-		// Direction from the head to the target in the parent's space.
 		Vector3 dir = Quaternion.Inverse(parentRotation) * (target.position - segment.lastTransform.position);
 		float x = Vector3.Dot(dir, right);
 		float y = Vector3.Dot(dir, up);
 		float z = Vector3.Dot(dir, look);
-		
-		float targetH = 0;
-		float targetV = 0;
-		if (dir.magnitude > 0.0001f)
-		{
-			targetH = Mathf.Atan2(x, z) * Mathf.Rad2Deg;
-			targetV = Mathf.Atan2(y, new Vector3(x, 0, z).magnitude) * Mathf.Rad2Deg;
-		}
-		targetH = LimitAngle(segment, targetH);
-		targetV = LimitAngle(segment, targetV);
+		float targetH = LimitAngle(segment, Mathf.Atan2(x, z) * Mathf.Rad2Deg);
+		float targetV = LimitAngle(segment, Mathf.Atan2(y, Mathf.Sqrt(x * x + z * z)) * Mathf.Rad2Deg);
 		
 		float t = Time.deltaTime * segment.responsiveness;
 		segment.angleH = Mathf.Lerp(segment.angleH, targetH, t);
@@ -282,14 +154,10 @@ public class HeadLookController : MonoBehaviour
 		
 		Quaternion worldBend = parentRotation * bend * Quaternion.Inverse(parentRotation);
 		Quaternion share = Quaternion.Slerp(Quaternion.identity, worldBend, effect / segment.chainLength);
-		
-		// A bone turned in world space carries its children with it, so after all the shares the
-		// last bone has turned by the whole bend.
 		Transform bone = segment.lastTransform;
-		for (int i = 0; i < segment.chainLength; i++)
+		for (int i = 0; i < segment.chainLength; i++, bone = bone.parent)
 		{
 			bone.rotation = share * bone.rotation;
-			bone = bone.parent;
 		}
 	}
 	
@@ -299,19 +167,14 @@ public class HeadLookController : MonoBehaviour
 	/// </summary>
 	private static float LimitAngle(BendingSegment segment, float angle)
 	{
-		float size = Mathf.Abs(angle) - segment.thresholdAngleDifference;
+		float size = Mathf.Min(Mathf.Abs(angle) - segment.thresholdAngleDifference, segment.maxAngleDifference);
 		if (size <= 0)
 		{
 			return 0;
 		}
-		size = Mathf.Min(size, segment.maxAngleDifference);
-		float bend = Mathf.Sign(angle) * size * segment.bendingMultiplier;
-		return Mathf.Clamp(bend, -segment.maxBendingAngle, segment.maxBendingAngle);
+		return Mathf.Clamp(Mathf.Sign(angle) * size * segment.bendingMultiplier, -segment.maxBendingAngle, segment.maxBendingAngle);
 	}
 	
-	/// <summary>
-	/// World rotation of firstTransform's parent, or none for a root.
-	/// </summary>
 	private static Quaternion ParentRotation(BendingSegment segment)
 	{
 		Transform parent = segment.firstTransform.parent;

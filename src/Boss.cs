@@ -217,6 +217,10 @@ public class Boss : MonoBehaviour {
 				lifeCheck();
 			break;
 			case State.capture:
+				if(stateChange){
+					stateChange = false;
+					Gameplay.capture();
+				}
 			// Capture does nothing per frame and leaves only through captureEndEvent or another
 			// event handler.
 			break;

@@ -42,6 +42,7 @@ public class Capture : MonoBehaviour
 	IEnumerator animateStart (){
 		yield return new WaitForSeconds(BossAnimations.PlayAnimation (BossAnimations.AnimationList.Capture, false));
 		
+		Gameplay.captureGot ();
 		canPlay = true;
 	}
 

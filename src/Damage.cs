@@ -102,9 +102,7 @@ public class Damage : MonoBehaviour
 				}
 				else
 				{
-					// While blocking, this branch subtracts 0.5, more than the 0.1 taken
-					// unblocked.
-					life-=0.5f;
+					life-=0.05f;
 					Gameplay.takeDamage(Type.low);
 				}
 				damage01.Play();

@@ -4,7 +4,8 @@ using UnityEngine;
 /// <summary>
 /// Each LateUpdate while IsEnabled, the hand is put between its rest pose and the target's
 /// position, by transition (0 rest, 1 on the target). The rest pose is the hand's local position
-/// at Awake/Start or at the last Reconfigure, so it moves with the hand's parent. Rotation is left alone.
+/// at Awake/Start or at the last Reconfigure (one the limb itself put there doesn't count), so it
+/// moves with the hand's parent. Rotation is left alone.
 /// </summary>
 public class ikLimb : MonoBehaviour {
 	public Transform hand;
@@ -12,8 +13,8 @@ public class ikLimb : MonoBehaviour {
 	public float transition;
 	public bool IsEnabled = true;
 
-	Vector3 restPosition;
-	bool configured;
+	Vector3 restPosition, written;
+	bool configured, wrote;
 
 	void Awake() {
 		Reconfigure();
@@ -30,6 +31,9 @@ public class ikLimb : MonoBehaviour {
 	/// </summary>
 	public void Reconfigure() {
 		if (hand == null) {
+			return;
+		}
+		if (wrote && hand.localPosition == written) {
 			return;
 		}
 		restPosition = hand.localPosition;
@@ -50,5 +54,7 @@ public class ikLimb : MonoBehaviour {
 			return;
 		}
 		hand.position = Vector3.Lerp(rest, target.position, Mathf.Clamp01(transition));
+		written = hand.localPosition;
+		wrote = true;
 	}
 }

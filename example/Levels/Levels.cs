@@ -11,6 +11,7 @@ public static partial class Levels {
 		Host.Level("Forest01", Forest01);
 		Host.Level("TheRun01", TheRun01);
 		Host.Level("HeadLook", HeadLook);
+		Host.Level("Scene", Scene);
 	}
 
 	/// <summary>What the game's first level creates and keeps: the music, the logo, the full screen button and the page's language.</summary>
