@@ -64,4 +64,23 @@ public class MenuTests {
 		Assert.True(Play.Get<Renderer>("FullScreenButton").enabled);
 		Assert.Equal(new[] { "screen 1920x1080 full", "screen 945x550 window" }, play.Lines("screen"));
 	}
+
+	[Fact]
+	public void VersusButtonLightsOnHoverIgnoresAClickBesideItAndLoadsSceneOnAClick() {
+		Play play = new Play("TheBatle01").Input("14 mouse 475 260", "15 mouse 100 100", "16 click 100 100", "17 click 475 290").Until(13.5f);
+		Assert.Equal(new[] { "anim Ben Jump", "anim Ben Idle" }, play.Lines("anim"));
+		Assert.Null(Camera.main);
+		Assert.True(Play.Get<Camera>("WayBigCam").enabled && Play.Get<Camera>("StinflyCam").enabled);
+		play.Until(14.9f);
+		Renderer on = Play.Get<Renderer>("ButtonOn");
+		Assert.Equal(1, on.material.color.a, 2);
+		play.Until(16.9f);
+		Assert.Equal(0, on.material.color.a, 2);
+		Assert.Empty(play.Lines("sound PlayButton"));
+		play.Until(18.4f);
+		Assert.Equal(new[] { "sound PlayButton PlayButton" }, play.Lines("sound PlayButton"));
+		Assert.Equal("TheBatle01", Application.loadedLevelName);
+		play.Until(18.6f);
+		Assert.Equal("Scene", Application.loadedLevelName);
+	}
 }

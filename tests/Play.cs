@@ -41,6 +41,13 @@ public class Play {
 	public static T Field<T>(object target, string name) =>
 		(T)target.GetType().GetField(name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public).GetValue(target);
 
+	/// <summary>Calls a script's private method, as its own code would.</summary>
+	public static object Call(object target, string method, params object[] args) =>
+		target.GetType().GetMethod(method, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public).Invoke(target, args);
+
+	public static void Set(object target, string name, object value) =>
+		target.GetType().GetField(name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public).SetValue(target, value);
+
 	/// <summary>Trace lines of that kind (and text), time stamps left out.</summary>
 	public List<string> Lines(string start) =>
 		trace.Select(l => l.Substring(l.IndexOf(' ') + 1)).Where(l => l.StartsWith(start)).ToList();
