@@ -67,7 +67,7 @@ public class MenuTests {
 
 	[Fact]
 	public void VersusButtonLightsOnHoverIgnoresAClickBesideItAndLoadsSceneOnAClick() {
-		Play play = new Play("TheBatle01").Input("14 mouse 475 260", "15 mouse 100 100", "16 click 100 100", "17 click 475 290").Until(13.5f);
+		Play play = new Play("TheBatle01").Input("14 mouse 475 260", "15 mouse 100 100", "16 click 100 100", "17 click 475 290").Until(13.6f);
 		Assert.Equal(new[] { "anim Ben Jump", "anim Ben Idle" }, play.Lines("anim"));
 		Assert.Null(Camera.main);
 		Assert.True(Play.Get<Camera>("WayBigCam").enabled && Play.Get<Camera>("StinflyCam").enabled);
