@@ -11,7 +11,7 @@ public class Play {
 
 	/// <summary>The persistent objects, then the level, loaded at the end of the first frame.</summary>
 	public Play(string level = null, Options options = null) {
-		Host.trace = line => trace.Add(Host.time.ToString("0.00") + " " + line);
+		Host.trace = line => trace.Add(Host.time.ToString("0.00", System.Globalization.CultureInfo.InvariantCulture) + " " + line);
 		Example.Setup(options);
 		if (level != null) Example.Start(level);
 	}
