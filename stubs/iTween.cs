@@ -230,29 +230,29 @@ public class iTween : MonoBehaviour {
 				BuildPath(args["path"] as Vector3[]);
 				return;
 			}
-			vEnd = ReadTarget("position", vStart, false);
+			vEnd = ReadTarget("position", vStart);
 			break;
 		case Kind.scale:
 			vStart = tr.localScale;
-			vEnd = ReadTarget("scale", vStart, false);
+			vEnd = ReadTarget("scale", vStart);
 			break;
 		case Kind.rotate:
 			vStart = isLocal ? tr.localEulerAngles : tr.eulerAngles;
-			vEnd = ReadTarget("rotation", vStart, true);
-			vDelta = new Vector3(DeltaAngle(vStart.x, vEnd.x), DeltaAngle(vStart.y, vEnd.y), DeltaAngle(vStart.z, vEnd.z));
+			vEnd = ReadTarget("rotation", vStart);
+			vDelta = new Vector3(Mathf.DeltaAngle(vStart.x, vEnd.x), Mathf.DeltaAngle(vStart.y, vEnd.y), Mathf.DeltaAngle(vStart.z, vEnd.z));
 			break;
 		case Kind.shakePosition:
 			vStart = isLocal ? tr.localPosition : tr.position;
-			vEnd = ReadAmount();
+			vEnd = (Vector3)args["amount"];
 			lastOffset = Vector3.zero;
 			break;
 		case Kind.shakeRotation:
 			qStart = isLocal ? tr.localRotation : tr.rotation;
-			vEnd = ReadAmount();
+			vEnd = (Vector3)args["amount"];
 			break;
 		case Kind.punchScale:
 			vStart = tr.localScale;
-			vEnd = ReadAmount();
+			vEnd = (Vector3)args["amount"];
 			break;
 		case Kind.color:
 			ReadColors();
@@ -260,22 +260,10 @@ public class iTween : MonoBehaviour {
 		}
 	}
 
-	Vector3 ReadTarget(string key, Vector3 current, bool euler) {
+	Vector3 ReadTarget(string key, Vector3 current) {
 		Vector3 v = current;
 		if (args.ContainsKey(key)) {
-			object o = args[key];
-			if (o is Vector3) {
-				v = (Vector3)o;
-			} else if (o is Transform) {
-				Transform t = (Transform)o;
-				if (euler) {
-					v = isLocal ? t.localEulerAngles : t.eulerAngles;
-				} else if (key == "scale") {
-					v = t.localScale;
-				} else {
-					v = isLocal ? t.localPosition : t.position;
-				}
-			}
+			v = (Vector3)args[key];
 		}
 		if (args.ContainsKey("x")) {
 			v.x = ToFloat(args["x"]);
@@ -287,13 +275,6 @@ public class iTween : MonoBehaviour {
 			v.z = ToFloat(args["z"]);
 		}
 		return v;
-	}
-
-	Vector3 ReadAmount() {
-		if (args.ContainsKey("amount") && args["amount"] is Vector3) {
-			return (Vector3)args["amount"];
-		}
-		return ReadTarget("amount", Vector3.zero, false);
 	}
 
 	void BuildPath(Vector3[] nodes) {
@@ -428,16 +409,6 @@ public class iTween : MonoBehaviour {
 	static Vector3 RandomOffset(Vector3 amount) {
 		return new Vector3(Random.Range(-amount.x, amount.x), Random.Range(-amount.y, amount.y),
 			Random.Range(-amount.z, amount.z));
-	}
-
-	static float DeltaAngle(float from, float to) {
-		float d = (to - from) % 360f;
-		if (d > 180f) {
-			d -= 360f;
-		} else if (d < -180f) {
-			d += 360f;
-		}
-		return d;
 	}
 
 	static float Ease(EaseType type, float t) {
