@@ -16,7 +16,7 @@ public class iTween : MonoBehaviour {
 	}
 
 	public enum LoopType {
-		none, loop, pingPong
+		none, loop
 	}
 
 	enum Kind {
@@ -30,7 +30,6 @@ public class iTween : MonoBehaviour {
 	float duration = 1f;
 	float delay;
 	float elapsed;
-	int cycle;
 	EaseType ease = defaultEase;
 	LoopType loop = LoopType.none;
 	bool isLocal;
@@ -194,13 +193,8 @@ public class iTween : MonoBehaviour {
 		}
 		while (elapsed >= duration) {
 			elapsed -= duration;
-			cycle++;
 		}
-		float p = elapsed / duration;
-		if (loop == LoopType.pingPong && cycle % 2 == 1) {
-			p = 1f - p;
-		}
-		Apply(p, false);
+		Apply(elapsed / duration, false);
 	}
 
 	void Finish() {
