@@ -642,7 +642,8 @@ public class Boss : MonoBehaviour {
 		}
 		// These states take a fifth of the damage and are not interrupted. For example, 0.1
 		// removes 0.02, and the hit is reported with 0.
-		if( state == State.jump || state == State.specialAttack || state == State.punch ){
+		if( state == State.jump || state == State.specialAttack || state == State.punch ||
+			state == State.capture ){
 			Gameplay.bossDamage( DamageType.projectile01, 0 );
 			life -= damage*0.2f;
 			return;
@@ -667,7 +668,8 @@ public class Boss : MonoBehaviour {
 			state == State.defeated || state == State.stunned ){
 			return;
 		}
-		if( state == State.jump || state == State.specialAttack || state == State.punch ){
+		if( state == State.jump || state == State.specialAttack || state == State.punch ||
+			state == State.capture ){
 			Gameplay.bossDamage( DamageType.projectile01, 0 );
 			life -= damage*0.2f;
 			return;

@@ -251,7 +251,7 @@ public class BattleTests {
 		try {
 			foreach (Boss.State state in Enum.GetValues(typeof(Boss.State))) {
 				bool ignored = state == Boss.State.defense || state == Boss.State.won || state == Boss.State.defeated || state == Boss.State.stunned;
-				bool fifth = state == Boss.State.jump || state == Boss.State.specialAttack || state == Boss.State.punch;
+				bool fifth = state == Boss.State.jump || state == Boss.State.specialAttack || state == Boss.State.punch || state == Boss.State.capture;
 				for (int charge = 0; charge < 2; charge++) {
 					Boss.life = 1;
 					Boss.state = state;

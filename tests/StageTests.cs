@@ -91,8 +91,8 @@ public class StageTests {
 
 	[Fact]
 	public void CaptureGrabsThePlayerWithTheControlsOffThenReleasesItAndTheBossIdles() {
-		// Seed 15: the boss's first attack, at 4.64 s, is a capture.
-		Play play = new Play("Scene", new Options { seed = 15 }).Until(4.7f);
+		// Seed 15: the boss's first attack, at 4.64 s, is a capture; a charge and a shot land during the grab.
+		Play play = new Play("Scene", new Options { seed = 15 }).Input("4.7 tap Fire2", "5 tap Fire1").Until(4.7f);
 		CameraOrbitate rig = Play.Get<CameraOrbitate>("CameraRig");
 		Behaviour[] held = { Play.Get<CameraAlternativeControl>("Main Camera"), Play.Get<DistanceCharge>("Main Camera"),
 			Play.Get<PlayerAnim>("Stinkfly"), Play.Get<PlayerAnimations>("Stinkfly") };
@@ -102,6 +102,10 @@ public class StageTests {
 		Assert.All(held, c => Assert.True(c.enabled));
 		play.Until(5.6f);
 		Assert.Empty(play.Lines("log"));
+		Assert.Equal(new[] { "hit Bip001 Spine Projectile(Clone)", "hit Bip001 Spine Stinkfly" }, play.Lines("hit Bip001 Spine"));
+		Assert.Equal(Boss.State.capture, Boss.state);
+		Assert.Equal(0.97f, Boss.life, 4);
+		Assert.Empty(play.Lines("anim WayBig Golpe"));
 		play.Until(5.7f);
 		Assert.Equal(new[] { "log Got Captureed", "log Capture" }, play.Lines("log"));
 		Assert.Equal("anim WayBig StinflyWin", play.Lines("anim WayBig").Last());
@@ -120,7 +124,7 @@ public class StageTests {
 	[Fact]
 	public void ScoreAddsShotsChargesTheComboAndTheStreakAndTheEndHudShowsTheTotal() {
 		// As in example/inputs/score.txt: twice a charge, then two shots.
-		Play play = new Play("Scene", new Options { seed = 9 })
+		Play play = new Play("Scene", new Options { seed = 6 })
 			.Input("0.04 tap Fire2", "0.34 tap Fire1", "0.94 tap Fire1", "3.14 tap Fire2", "3.44 tap Fire1", "4.04 tap Fire1").Until(4.5f);
 		Assert.Equal(new[] { 0, 10, 60, 70, 80, 180, 190 }.Select(n => "text Score " + n), play.Lines("text Score"));
 		Damage.life = 0;
