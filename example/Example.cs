@@ -42,7 +42,7 @@ public static class Example {
 
 	/// <summary>
 	/// The once-a-second state line: the main camera's position; in the battle the boss's state and
-	/// life, the player's life, the score and the block; then each watched object.
+	/// life, the player's life, the score and the block; then each watched object (a camera's field of view, hidden while its renderer is off).
 	/// </summary>
 	public static string State(IEnumerable<string> watch) {
 		Camera cam = Camera.main;
@@ -54,7 +54,8 @@ public static class Example {
 			GameObject go = GameObject.Find(name);
 			if (go == null) { line += " " + name + "=none"; continue; }
 			line += " " + name + "=" + Show(go.transform.position) + " scale=" + Show(go.transform.localScale);
-			if (go.renderer != null) line += " alpha=" + Show(go.renderer.material.color.a);
+			if (go.renderer != null) line += " alpha=" + Show(go.renderer.material.color.a) + (go.renderer.enabled ? "" : " hidden");
+			if (go.camera != null) line += " fov=" + Show(go.camera.fov);
 			if (go.audio != null) line += " volume=" + Show(go.audio.volume);
 		}
 		return line;

@@ -28,6 +28,10 @@ public class CinematicTests {
 		CineCam cam = Camera.main.GetComponent<CineCam>();
 		Transform follow = GameObject.Find("Follow").transform, ben = GameObject.Find("Ben").transform;
 		Near(iTweenPath.GetPath("R01F")[2], follow.position, 0.1f);
+		// The aim point trails Target along R01T.
+		Transform aim = GameObject.Find("TargetSmooth").transform;
+		Near(GameObject.Find("Target").transform.position, aim.position, 1);
+		Assert.True(Vector3.Distance(iTweenPath.GetPath("R01T")[0], aim.position) > 20);
 		Assert.Equal(0, Play.Get<Renderer>("TextPresents").material.color.a, 2);
 		play.Until(7.1f);
 		Near(iTweenPath.GetPath("R02F")[0], follow.position, 0.1f);

@@ -37,7 +37,10 @@ public static partial class Levels {
 		scene.target = target;
 		scene.ben = ben;
 		scene.benHead = Obj("BenHead", ben.transform, new Vector3(0, 1.6f, 0)).transform;
-		scene.targetSmooth = Obj("TargetSmooth").transform;
+		CameraTarget smooth = Obj("TargetSmooth").AddComponent<CameraTarget>();
+		smooth.target = target.transform;
+		smooth.maxSpeed = 0.5f;
+		scene.targetSmooth = smooth.transform;
 		scene.textPresents = Shape("TextPresents");
 		cine.follow = follow.transform;
 		cine.target = scene.targetSmooth;

@@ -55,7 +55,7 @@ public static partial class Levels {
 		game.treeEnd = Sound(Obj("TreeEnd"), "TreeEnd");
 		game.hufBen = new AudioClip("HufBen");
 		game.tranfromBen = new AudioClip("TransformBen");
-		game.actoveOminitrixEffect = Obj("OmnitrixEffect", ben.transform).AddComponent<ParticleEmitter>();
+		game.actoveOminitrixEffect = Obj("TransformEffect", ben.transform).AddComponent<ParticleEmitter>();
 		game.fail = fail;
 		game.wayBigSteps = Sound(way, "WayBigSteps");
 	}
