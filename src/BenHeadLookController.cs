@@ -93,8 +93,8 @@ public class HeadLookController : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// Runs after animation; disabled, it leaves the bones as they are. The stand-in engine does not
-	/// animate bones, so each frame starts again from the pose taken at Start.
+	/// Runs after animation; disabled, it leaves the bones as they are. Each frame starts again from
+	/// the segments' origRotations, the pose taken at Start.
 	/// </summary>
 	void LateUpdate()
 	{

@@ -23,7 +23,7 @@ public class iTween : MonoBehaviour {
 		move, color, scale, rotate, shakePosition, shakeRotation, punchScale
 	}
 
-	public const EaseType defaultEase = EaseType.easeOutExpo;
+	const EaseType defaultEase = EaseType.easeOutExpo;
 
 	Kind kind;
 	Hashtable args;
@@ -51,9 +51,6 @@ public class iTween : MonoBehaviour {
 
 	public static Hashtable Hash(params object[] args) {
 		Hashtable h = new Hashtable();
-		if (args == null) {
-			return h;
-		}
 		for (int i = 0; i + 1 < args.Length; i += 2) {
 			if (args[i] != null) {
 				h[args[i]] = args[i + 1];
@@ -457,21 +454,12 @@ public class iTween : MonoBehaviour {
 		if (o == null) {
 			return 0f;
 		}
-		if (o is string) {
-			return float.Parse((string)o, System.Globalization.CultureInfo.InvariantCulture);
-		}
 		return System.Convert.ToSingle(o);
 	}
 
 	static T ToEnum<T>(object o, T fallback) where T : struct {
 		if (o is T) {
 			return (T)o;
-		}
-		if (o is string) {
-			T parsed;
-			if (System.Enum.TryParse<T>((string)o, true, out parsed)) {
-				return parsed;
-			}
 		}
 		return fallback;
 	}

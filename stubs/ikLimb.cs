@@ -4,7 +4,7 @@ using UnityEngine;
 /// <summary>
 /// Each LateUpdate while IsEnabled, the hand is put between its rest pose and the target's
 /// position, by transition (0 rest, 1 on the target). The rest pose is the hand's local position
-/// at Awake/Start or at the last Reconfigure (one the limb itself put there doesn't count), so it
+/// at Awake or at the last Reconfigure (one the limb itself put there doesn't count), so it
 /// moves with the hand's parent. Rotation is left alone.
 /// </summary>
 public class ikLimb : MonoBehaviour {
@@ -18,12 +18,6 @@ public class ikLimb : MonoBehaviour {
 
 	void Awake() {
 		Reconfigure();
-	}
-
-	void Start() {
-		if (!configured) {
-			Reconfigure();
-		}
 	}
 
 	/// <summary>

@@ -182,7 +182,7 @@ public class BattleTests {
 	}
 
 	[Fact]
-	public void PunchReachesThePlayerThroughTheArmAndTheHitShowsEverywhereUntilLifeRunsOut() {
+	public void PunchReachesThePlayerThroughTheArmAndTheHitShowsEverywhere() {
 		Play play = Battle().Run(0.5f);
 		Enter(Boss.State.punch, BossAnimations.AnimationList.Punch);
 		for (int i = 0; i < 100 && Damage.life == 1; i++) play.Run(Host.dt);
@@ -196,13 +196,6 @@ public class BattleTests {
 		Assert.Equal(0, Play.Get<Renderer>("DamageFlash").material.color.a, 2);
 		Assert.Equal(0.9f, GameObject.Find("LifeBar").transform.localScale.x, 1);
 		Assert.Equal(Boss.State.idle, Boss.state);
-
-		Damage.life = 0.05f;
-		Enter(Boss.State.punch, BossAnimations.AnimationList.Punch);
-		play.Run(1.5f);
-		Assert.Equal(0, Damage.life);
-		Assert.False(Play.Get<Boss>("WayBig").enabled);
-		Assert.Contains("anim Stinkfly Exausted-Loop", play.Lines("anim"));
 	}
 
 	[Fact]

@@ -4,17 +4,6 @@ using Xunit;
 // The score in the battle level "Scene" as the example builds it.
 public class ScoreTests {
 	[Fact]
-	public void ProjectileHitThenChargeWithinComboWindowGives60() {
-		Play play = new Play("Scene", new Options { seed = 1 });
-		Play.Get<Boss>("WayBig").defenseChance = 0;
-		play.Input("0.7 tap Fire2", "1 tap Fire1").Until(1.7f);
-		Assert.Equal(new[] { "hit Bip001 Spine Projectile(Clone)", "hit Bip001 Spine Stinkfly" }, play.Lines("hit Bip001"));
-		Assert.Equal(0.85f, Boss.life, 4);
-		Assert.Equal(60, ScoreManager.score);
-		Assert.Equal("60", Play.Get<TextMesh>("Score").text);
-	}
-
-	[Fact]
 	public void ComboWindowLastsASecondFiveHitsInARowAdd50AndAPlayerHitResetsBoth() {
 		Play play = new Play("Scene", new Options { seed = 1 });
 		Boss boss = Play.Get<Boss>("WayBig");

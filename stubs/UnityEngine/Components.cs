@@ -91,7 +91,7 @@ namespace UnityEngine {
 		}
 	}
 
-	public enum QueueMode { CompleteOthers, PlayNow }
+	public enum QueueMode { CompleteOthers }
 
 	public class AnimationState {
 		public string name;
@@ -134,13 +134,9 @@ namespace UnityEngine {
 			target.time = 0;
 			Host.Trace("anim", this.name + " " + name);
 		}
-		public void CrossFade(string name, float fadeLength) => CrossFade(name);
 
 		/// <summary>Starts the clip once the ones playing now have ended.</summary>
-		public void CrossFadeQueued(string name, float fadeLength, QueueMode mode) {
-			if (mode == QueueMode.PlayNow) CrossFade(name);
-			else queued.Add(name);
-		}
+		public void CrossFadeQueued(string name, float fadeLength, QueueMode mode) { queued.Add(name); }
 
 		public void Stop() {
 			foreach (AnimationState s in states) { s.playing = false; s.time = 0; }
@@ -207,20 +203,14 @@ namespace UnityEngine {
 		}
 	}
 
-	public enum ForceMode { Force, Acceleration, Impulse, VelocityChange }
+	public enum ForceMode { Impulse }
 
 	/// <summary>Moves by its velocity each fixed step; no gravity.</summary>
 	public class Rigidbody : Component {
 		public Vector3 velocity;
 		public float mass = 1;
-		public void AddForce(Vector3 force, ForceMode mode = ForceMode.Force) {
-			switch (mode) {
-				case ForceMode.Impulse: velocity += force / mass; break;
-				case ForceMode.VelocityChange: velocity += force; break;
-				case ForceMode.Acceleration: velocity += force * Time.fixedDeltaTime; break;
-				default: velocity += force / mass * Time.fixedDeltaTime; break;
-			}
-		}
+		/// <summary>An impulse: force over mass added to the velocity.</summary>
+		public void AddForce(Vector3 force, ForceMode mode) { velocity += force / mass; }
 	}
 
 	public struct ContactPoint {
@@ -241,8 +231,7 @@ namespace UnityEngine {
 	}
 
 	public struct RaycastHit {
-		public Vector3 point, normal;
-		public float distance;
+		public Vector3 point;
 	}
 
 	public static class Physics {
@@ -253,8 +242,6 @@ namespace UnityEngine {
 			float t = -ray.origin.y / ray.direction.y;
 			if (t < 0) return false;
 			hit.point = ray.origin + ray.direction * t;
-			hit.normal = Vector3.up;
-			hit.distance = t;
 			return true;
 		}
 

@@ -48,7 +48,6 @@ namespace UnityEngine {
 				return mi.Invoke(m, mi.GetParameters().Length == 0 ? null : new[] { arg });
 			} catch (TargetInvocationException e) {
 				Debug.LogError(e.InnerException.GetType().Name + ": " + e.InnerException.Message + " in " + m.GetType().Name + "." + name);
-				if (Host.throwErrors) System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(e.InnerException).Throw();
 				return null;
 			}
 		}
@@ -112,7 +111,7 @@ namespace UnityEngine {
 		}
 
 		internal static Coroutine StartRoutine(MonoBehaviour owner, IEnumerator body) {
-			Routine r = new Routine { owner = owner, body = body, handle = new Coroutine { routine = body } };
+			Routine r = new Routine { owner = owner, body = body, handle = new Coroutine() };
 			owner.routines.Add(r);
 			Step(r);
 			return r.handle;
@@ -122,7 +121,6 @@ namespace UnityEngine {
 			switch (r.wait) {
 				case WaitForSeconds _: return now >= r.until - 1e-6;
 				case AsyncOperation op: return op.isDone;
-				case Coroutine c: return c.done;
 				default: return true;
 			}
 		}
@@ -133,12 +131,10 @@ namespace UnityEngine {
 				more = r.body.MoveNext();
 			} catch (Exception e) {
 				Debug.LogError(e.GetType().Name + ": " + e.Message + " in " + r.owner.GetType().Name + " coroutine");
-				if (Host.throwErrors) throw;
 				more = false;
 			}
 			if (!more || r.stopped) {
 				r.owner.routines.Remove(r);
-				r.handle.done = true;
 				return;
 			}
 			r.wait = r.body.Current;
@@ -182,8 +178,8 @@ namespace UnityEngine {
 			for (Type t = from.GetType(); t != typeof(MonoBehaviour) && t != typeof(Behaviour) && t != typeof(Component); t = t.BaseType) {
 				bool engineType = t.Assembly == typeof(Engine).Assembly;
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)) {
-					// Scripts copy what the engine would serialize: public fields and [SerializeField].
-					if (!engineType && !f.IsPublic && f.GetCustomAttribute<SerializeField>() == null) continue;
+					// Scripts copy what the engine would serialize: their public fields.
+					if (!engineType && !f.IsPublic) continue;
 					f.SetValue(to, Remap(f.GetValue(from), map));
 				}
 			}
@@ -241,7 +237,6 @@ namespace UnityEngine {
 
 		internal static void Frame(float dt) {
 			now += dt;
-			Time.frameTime = (float)now;
 			Time.delta = dt;
 			foreach (MonoBehaviour m in Live()) {
 				if (m.started) continue;

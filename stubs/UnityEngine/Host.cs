@@ -13,8 +13,6 @@ namespace UnityEngine {
 		public static Action<string> trace;
 		/// <summary>The page that answers Application.ExternalCall.</summary>
 		public static Action<string, object[]> page;
-		/// <summary>When set, an exception in a script is thrown on after it is logged.</summary>
-		public static bool throwErrors;
 
 		public static float time => (float)Engine.now;
 
@@ -59,10 +57,9 @@ namespace UnityEngine {
 			Random.seed = 0;
 			Application.loadedLevelName = string.Empty;
 			Application.systemLanguage = SystemLanguage.English;
-			Time.delta = Time.frameTime = 0;
+			Time.delta = 0;
 			trace = null;
 			page = null;
-			throwErrors = false;
 		}
 
 		internal static void Trace(string kind, string text) { trace?.Invoke(kind + " " + text); }

@@ -6,7 +6,6 @@ namespace UnityEngine {
 	public struct Vector2 {
 		public float x, y;
 		public Vector2(float x, float y) { this.x = x; this.y = y; }
-		public static Vector2 zero => new Vector2(0, 0);
 		public static Vector2 one => new Vector2(1, 1);
 		public static implicit operator Vector2(Vector3 v) => new Vector2(v.x, v.y);
 		public static implicit operator Vector3(Vector2 v) => new Vector3(v.x, v.y, 0);
@@ -16,19 +15,13 @@ namespace UnityEngine {
 	public struct Vector3 {
 		public float x, y, z;
 		public Vector3(float x, float y, float z) { this.x = x; this.y = y; this.z = z; }
-		public Vector3(float x, float y) : this(x, y, 0) { }
 		public static Vector3 zero => new Vector3(0, 0, 0);
 		public static Vector3 one => new Vector3(1, 1, 1);
 		public static Vector3 up => new Vector3(0, 1, 0);
 		public static Vector3 down => new Vector3(0, -1, 0);
 		public static Vector3 right => new Vector3(1, 0, 0);
-		public static Vector3 left => new Vector3(-1, 0, 0);
 		public static Vector3 forward => new Vector3(0, 0, 1);
 		public static Vector3 back => new Vector3(0, 0, -1);
-		public float this[int i] {
-			get { return i == 0 ? x : i == 1 ? y : z; }
-			set { if (i == 0) x = value; else if (i == 1) y = value; else z = value; }
-		}
 		public float magnitude => (float)Math.Sqrt(x * x + y * y + z * z);
 		public float sqrMagnitude => x * x + y * y + z * z;
 		public Vector3 normalized => Normalize(this);
@@ -37,7 +30,6 @@ namespace UnityEngine {
 			float m = v.magnitude;
 			return m > 1e-5f ? v / m : zero;
 		}
-		public void Normalize() { this = Normalize(this); }
 		public static float Dot(Vector3 a, Vector3 b) => a.x * b.x + a.y * b.y + a.z * b.z;
 		public static Vector3 Cross(Vector3 a, Vector3 b) => new Vector3(a.y * b.z - a.z * b.y, a.z * b.x - a.x * b.z, a.x * b.y - a.y * b.x);
 		public static float Distance(Vector3 a, Vector3 b) => (a - b).magnitude;
@@ -207,26 +199,19 @@ namespace UnityEngine {
 			}
 			return Normalize(new Quaternion(a.x * ka + b.x * kb, a.y * ka + b.y * kb, a.z * ka + b.z * kb, a.w * ka + b.w * kb));
 		}
-		public static Quaternion Lerp(Quaternion a, Quaternion b, float t) => Slerp(a, b, t);
 		public override string ToString() => $"({x:0.000}, {y:0.000}, {z:0.000}, {w:0.000})";
 	}
 
 	public struct Color {
 		public float r, g, b, a;
 		public Color(float r, float g, float b, float a) { this.r = r; this.g = g; this.b = b; this.a = a; }
-		public Color(float r, float g, float b) : this(r, g, b, 1) { }
 		public static Color red => new Color(1, 0, 0, 1);
 		public static Color white => new Color(1, 1, 1, 1);
-		public static Color black => new Color(0, 0, 0, 1);
-		public static Color grey => new Color(0.5f, 0.5f, 0.5f, 1);
-		public static Color clear => new Color(0, 0, 0, 0);
 		public static Color Lerp(Color a, Color b, float t) {
 			t = Mathf.Clamp01(t);
 			return new Color(a.r + (b.r - a.r) * t, a.g + (b.g - a.g) * t, a.b + (b.b - a.b) * t, a.a + (b.a - a.a) * t);
 		}
 		public static Color operator *(Color c, float d) => new Color(c.r * d, c.g * d, c.b * d, c.a * d);
-		public static Color operator *(Color a, Color b) => new Color(a.r * b.r, a.g * b.g, a.b * b.b, a.a * b.a);
-		public static Color operator +(Color a, Color b) => new Color(a.r + b.r, a.g + b.g, a.b + b.b, a.a + b.a);
 		public static implicit operator Color(Vector4 v) => new Color(v.x, v.y, v.z, v.w);
 		public override string ToString() => $"RGBA({r:0.000}, {g:0.000}, {b:0.000}, {a:0.000})";
 	}
@@ -246,8 +231,6 @@ namespace UnityEngine {
 		public static float Sin(float f) => (float)Math.Sin(f);
 		public static float Cos(float f) => (float)Math.Cos(f);
 		public static float Tan(float f) => (float)Math.Tan(f);
-		public static float Asin(float f) => (float)Math.Asin(f);
-		public static float Acos(float f) => (float)Math.Acos(f);
 		public static float Atan2(float y, float x) => (float)Math.Atan2(y, x);
 		public static float Sqrt(float f) => (float)Math.Sqrt(f);
 		public static float Pow(float f, float p) => (float)Math.Pow(f, p);
@@ -255,12 +238,8 @@ namespace UnityEngine {
 		public static float Sign(float f) => f >= 0 ? 1 : -1;
 		public static float Min(float a, float b) => a < b ? a : b;
 		public static float Max(float a, float b) => a > b ? a : b;
-		public static int Min(int a, int b) => a < b ? a : b;
-		public static int Max(int a, int b) => a > b ? a : b;
 		public static float Clamp(float v, float min, float max) => v < min ? min : v > max ? max : v;
-		public static int Clamp(int v, int min, int max) => v < min ? min : v > max ? max : v;
 		public static float Clamp01(float v) => Clamp(v, 0, 1);
-		public static bool Approximately(float a, float b) => Math.Abs(b - a) < Math.Max(1e-6f * Math.Max(Math.Abs(a), Math.Abs(b)), 1e-6f);
 		/// <summary>t is clamped to 0..1.</summary>
 		public static float Lerp(float a, float b, float t) => a + (b - a) * Clamp01(t);
 		public static float Repeat(float t, float length) => Clamp(t - (float)Math.Floor(t / length) * length, 0, length);
@@ -268,7 +247,6 @@ namespace UnityEngine {
 			float d = Repeat(target - current, 360);
 			return d > 180 ? d - 360 : d;
 		}
-		public static float LerpAngle(float a, float b, float t) => a + DeltaAngle(a, b) * Clamp01(t);
 
 		/// <summary>
 		/// A critically damped spring toward target over about smoothTime seconds, stepped by
@@ -304,17 +282,9 @@ namespace UnityEngine {
 			get { return seedValue; }
 			set { seedValue = value; rng = new System.Random(value); }
 		}
-		public static float value => (float)rng.NextDouble();
-		/// <summary>Float range: both ends included.</summary>
+		/// <summary>Float range: min included, max excluded.</summary>
 		public static float Range(float min, float max) => min + (float)rng.NextDouble() * (max - min);
 		/// <summary>Int range: max excluded.</summary>
 		public static int Range(int min, int max) => max <= min ? min : rng.Next(min, max);
-		public static Vector3 insideUnitSphere {
-			get {
-				Vector3 v;
-				do { v = new Vector3(Range(-1f, 1f), Range(-1f, 1f), Range(-1f, 1f)); } while (v.sqrMagnitude > 1);
-				return v;
-			}
-		}
 	}
 }

@@ -9,15 +9,11 @@ namespace UnityEngine {
 	public sealed class RequireComponent : Attribute {
 		public Type[] types;
 		public RequireComponent(Type a) { types = new[] { a }; }
-		public RequireComponent(Type a, Type b) { types = new[] { a, b }; }
 		public RequireComponent(Type a, Type b, Type c) { types = new[] { a, b, c }; }
 	}
 
 	[AttributeUsage(AttributeTargets.Field)]
 	public sealed class HideInInspector : Attribute { }
-
-	[AttributeUsage(AttributeTargets.Field)]
-	public sealed class SerializeField : Attribute { }
 
 	/// <summary>Base of everything the engine owns; a destroyed object equals null.</summary>
 	public class Object {
@@ -65,14 +61,12 @@ namespace UnityEngine {
 		public Transform transform { get; }
 		public GameObject gameObject => this;
 
-		public GameObject() : this("New Game Object") { }
-		public GameObject(string name, params Type[] types) {
+		public GameObject(string name) {
 			this.name = name;
 			transform = new Transform();
 			transform.gameObject = this;
 			components.Add(transform);
 			Engine.objects.Add(this);
-			foreach (Type t in types) AddComponent(t);
 		}
 
 		/// <summary>This object's own flag; it runs only while every ancestor is active too.</summary>
@@ -145,10 +139,6 @@ namespace UnityEngine {
 		public override string name { get { return gameObject.name; } set { gameObject.name = value; } }
 		public string tag { get { return gameObject.tag; } set { gameObject.tag = value; } }
 		public T GetComponent<T>() where T : Component => gameObject.GetComponent<T>();
-		public Component GetComponent(Type type) => gameObject.GetComponent(type);
-		public T[] GetComponents<T>() where T : Component => gameObject.GetComponents<T>();
-		public T[] GetComponentsInChildren<T>() where T : Component => gameObject.GetComponentsInChildren<T>();
-		public void SendMessage(string methodName, object value = null) => gameObject.SendMessage(methodName, value);
 		public Renderer renderer => gameObject.renderer;
 		public Animation animation => gameObject.animation;
 		public AudioSource audio => gameObject.audio;
@@ -174,7 +164,7 @@ namespace UnityEngine {
 	}
 
 	public class YieldInstruction { }
-	public sealed class Coroutine : YieldInstruction { internal IEnumerator routine; internal bool done; }
+	public sealed class Coroutine : YieldInstruction { }
 	public sealed class WaitForSeconds : YieldInstruction {
 		internal float seconds;
 		public WaitForSeconds(float seconds) { this.seconds = seconds; }
@@ -190,7 +180,6 @@ namespace UnityEngine {
 			foreach (Engine.Routine r in routines) r.stopped = true;
 			routines.Clear();
 		}
-		public static void print(object message) => Debug.Log(message);
 	}
 
 	public sealed class Transform : Component, IEnumerable {
@@ -243,8 +232,6 @@ namespace UnityEngine {
 			parentT?.children.Add(this);
 		}
 		public Transform root { get { Transform t = this; while (t.parentT != null) t = t.parentT; return t; } }
-		public int childCount => children.Count;
-		public Transform GetChild(int i) => children[i];
 		public IEnumerator GetEnumerator() => children.ToArray().GetEnumerator();
 		public bool IsChildOf(Transform t) {
 			for (Transform c = this; c != null; c = c.parentT) if (c == t) return true;
@@ -260,8 +247,6 @@ namespace UnityEngine {
 			local = Quaternion.Inverse(localRot) * local;
 			return new Vector3(localScl.x != 0 ? local.x / localScl.x : 0, localScl.y != 0 ? local.y / localScl.y : 0, localScl.z != 0 ? local.z / localScl.z : 0);
 		}
-		public Vector3 TransformDirection(Vector3 d) => rotation * d;
-		public Vector3 InverseTransformDirection(Vector3 d) => Quaternion.Inverse(rotation) * d;
 
 		public void LookAt(Vector3 worldPosition) {
 			Vector3 d = worldPosition - position;

@@ -6,17 +6,12 @@ using System.IO;
 
 namespace UnityEngine {
 	public static class Time {
-		internal static float delta, frameTime;
+		internal static float delta;
 		public static float deltaTime => delta;
-		public static float time => frameTime;
 		public static float fixedDeltaTime => 0.02f;
 	}
 
-	public enum KeyCode {
-		None, Backspace, Tab, Return, Escape, Space,
-		A, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
-		UpArrow, DownArrow, RightArrow, LeftArrow
-	}
+	public enum KeyCode { None, C, X, Z, UpArrow, DownArrow }
 
 	public static class Input {
 		internal static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
@@ -29,7 +24,6 @@ namespace UnityEngine {
 		public static bool GetButtonUp(string name) => up.Contains(name);
 		public static bool GetKey(KeyCode key) => held.Contains(key.ToString());
 		public static bool GetKeyDown(KeyCode key) => down.Contains(key.ToString());
-		public static bool GetKeyUp(KeyCode key) => up.Contains(key.ToString());
 		/// <summary>Pixels from the bottom-left.</summary>
 		public static Vector3 mousePosition => mouse;
 
@@ -54,7 +48,7 @@ namespace UnityEngine {
 		}
 	}
 
-	public enum EventType { MouseDown, MouseUp, MouseDrag, KeyDown, KeyUp, Repaint, Layout }
+	public enum EventType { MouseUp, KeyDown, KeyUp, Repaint }
 
 	public class Event {
 		public static Event current;
@@ -97,7 +91,7 @@ namespace UnityEngine {
 		}
 	}
 
-	public enum SystemLanguage { English, Spanish, Portuguese, French, German, Italian, Japanese, Unknown }
+	public enum SystemLanguage { English, Spanish, Portuguese }
 
 	public class AsyncOperation : YieldInstruction {
 		public bool isDone { get; internal set; }
@@ -148,7 +142,6 @@ namespace UnityEngine {
 
 	public static class Debug {
 		public static void Log(object message) => Host.Trace("log", message?.ToString());
-		public static void LogWarning(object message) => Host.Trace("log", message?.ToString());
 		public static void LogError(object message) => Host.Trace("error", message?.ToString());
 	}
 }
