@@ -10,7 +10,6 @@ namespace UnityEngine {
 		internal sealed class Routine {
 			internal MonoBehaviour owner;
 			internal IEnumerator body;
-			internal Coroutine handle;
 			internal object wait;
 			internal double until;
 			internal bool stopped;
@@ -111,10 +110,10 @@ namespace UnityEngine {
 		}
 
 		internal static Coroutine StartRoutine(MonoBehaviour owner, IEnumerator body) {
-			Routine r = new Routine { owner = owner, body = body, handle = new Coroutine() };
+			Routine r = new Routine { owner = owner, body = body };
 			owner.routines.Add(r);
 			Step(r);
-			return r.handle;
+			return new Coroutine();
 		}
 
 		static bool Ready(Routine r) {
