@@ -313,6 +313,8 @@ public class Boss : MonoBehaviour {
 	/// </summary>
 	void changeState( State newState ){
 		state = newState;
+		// A punch cut short by another state would leave the right arm IK engaged.
+		rightArmTransition = 0.0f;
 		stateChange = true;
 	}
 	
@@ -670,7 +672,7 @@ public class Boss : MonoBehaviour {
 		}
 		if( state == State.jump || state == State.specialAttack || state == State.punch ||
 			state == State.capture ){
-			Gameplay.bossDamage( DamageType.projectile01, 0 );
+			Gameplay.bossDamage( DamageType.charge01, 0 );
 			life -= damage*0.2f;
 			return;
 		}

@@ -41,9 +41,9 @@ public class BossSpecialAttack : MonoBehaviour {
         end.transform.position = transform.position;
         end.transform.rotation = transform.rotation;
 
-        // Sends the end piece along the forward direction, 300 units over 40 s. The object is
-        // destroyed long before the tween ends.
-        iTween.MoveTo(end, iTween.Hash("position", transform.forward * 300, "time", 40, "islocal", true));
+        // Sends the end piece from here along the forward direction, 300 units over 40 s. The object
+        // is destroyed long before the tween ends.
+        iTween.MoveTo(end, iTween.Hash("position", transform.position + transform.forward * 300, "time", 40, "islocal", true));
 
         beam01.emit = true;
         beam02.emit = true;

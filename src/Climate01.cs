@@ -91,9 +91,9 @@ public class Climate01 : MonoBehaviour {
       RenderSettings.ambientLight = Color.Lerp(RenderSettings.ambientLight, ambientColor, Time.deltaTime  );
       mainLight.color = Color.Lerp(mainLight.color, mainLightColor, Time.deltaTime );
       RenderSettings.skybox.SetColor("_Tint", Color.Lerp(RenderSettings.skybox.GetColor("_Tint"), skyColor, Time.deltaTime  ) );
+      shaft.sunShaftIntensity = Mathf.Lerp(shaft.sunShaftIntensity, shaftC, Time.deltaTime);
 
-      // Lighting keeps easing even while calm; only rotation and the sun-shaft easing wait for
-      // Activate01.
+      // Lighting and sun shafts keep easing even while calm; only rotation waits for Activate01.
       if(!isAnimating) {
       return;
       }
@@ -104,8 +104,6 @@ public class Climate01 : MonoBehaviour {
       // Each cloud turns at a different rate, i+3 degrees per second, e.g. 3, 4, 5.
       clounds[i].transform.Rotate(0f, 0f, (i+3f )* Time.deltaTime);
       }
-
-     shaft.sunShaftIntensity = Mathf.Lerp(shaft.sunShaftIntensity, shaftC, Time.deltaTime);
      }
 
 
@@ -125,9 +123,9 @@ public class Climate01 : MonoBehaviour {
       break;
 
       case 2: 
-      // Stage 2 restarts Activate01 as well, so after ten seconds it sets lighting back to 0.4,
-      // over the darker stage-2 values.
-      StartCoroutine( Activate01() );
+      // Stage 2 restarts Activate01 for the clouds and rain only, so the darker stage-2 lighting
+      // stays.
+      StartCoroutine( Activate01(false) );
       StartCoroutine( Activate02() );
       break;
 
@@ -140,7 +138,7 @@ public class Climate01 : MonoBehaviour {
 
 
       
-        IEnumerator Activate01() {
+        IEnumerator Activate01(bool darken = true) {
         isAnimating = true;
         iTween.ColorTo( dome, iTween.Hash("a", 1f, "time", 10f ) );
         foreach(GameObject clou in clounds) {
@@ -153,10 +151,12 @@ public class Climate01 : MonoBehaviour {
         cloundsEffect.emit = true;
         rain.emit = true;
 
+        if(darken) {
         ambientColor = ambientOriginal * .4f;
         mainLightColor = mainLightOColor * .4f;
         skyColor = oSkyColor * .4f;
         shaftC = shaftO * .4f;
+        }
 
         rainSound.SetActiveRecursively(true);
         }

@@ -26,9 +26,9 @@ public class DamageColorAnim : MonoBehaviour {
     void Update() {
         if (dCount > 0) {
             // The ratio goes from 1 down to 0, so the color moves from damageColor back to the
-            // original. The last frame can leave a slight tint.
-            mesh.materials[0].SetColor("_Color", Color.Lerp(oColor, damageColor, dCount / damageTime));
+            // original; Lerp clamps the last frame's negative ratio to the original itself.
             dCount -= Time.deltaTime;
+            mesh.materials[0].SetColor("_Color", Color.Lerp(oColor, damageColor, dCount / damageTime));
         }
     }
 

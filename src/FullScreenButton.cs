@@ -15,11 +15,6 @@ public class FullScreenButton : MonoBehaviour
 	{
 		DontDestroyOnLoad (this);	
 
-		// The reference size is overwritten with the launch resolution, so scaling is relative to
-		// startup size.
-		oScreenW = Screen.width;
-		oScreenH = Screen.height;
-
 		recReverse = new Rect (oRec);
 		recReverse.y = Screen.height - recReverse.y - recReverse.height;
 	}

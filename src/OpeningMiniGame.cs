@@ -216,9 +216,8 @@ public class OpeningMiniGame : MonoBehaviour
 	void OnGUI ()
 	{
 		Event e = Event.current;
-		// Every key event for Z adds upSpeed, including key-up and repeats, and no check on
-		// canPlay.
-		if (e.isKey) {
+		// Each Z key-down while playing adds upSpeed, repeats included.
+		if (canPlay && e.type == EventType.KeyDown) {
 			if (e.keyCode == KeyCode.Z) {
 				count += upSpeed;
 			}
@@ -293,6 +292,7 @@ public class OpeningMiniGame : MonoBehaviour
 
 		StopAllCoroutines ();
 		canPlay = false;
+		pressButton.SetActiveRecursively (false);
 
 		fail.Show ();
 	}

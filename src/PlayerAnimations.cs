@@ -291,7 +291,9 @@ public class PlayerAnimations : MonoBehaviour
 		
 		}
 		
-		// Control and releaseDamage come back only once the hit clip ends.
+		// Control and releaseDamage come back only once the hit clip ends; an earlier clip's wait
+		// is stopped so it cannot give control back during this one.
+		StopAllCoroutines();
 		StartCoroutine(backControl(PlayAnimation( anim, false, false)));
 	}
 	

@@ -51,7 +51,7 @@ public class PlayerProjectile : MonoBehaviour
 				Gameplay.projectileDamage(damage, 1);
 			}
 		}
-		Destroy(splater, 3);
+		Destroy(splater, 4.1f);
 		
 		collider.enabled = false;
 		// Tweens are stopped before destroying so they don't touch a dead object.

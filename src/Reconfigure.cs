@@ -7,6 +7,7 @@ public class Reconfigure : MonoBehaviour {
 
     
     public Vector3 positionDirection = Vector3.zero;
+    Vector3 offset;
 
 	void Awake () {
        
@@ -22,8 +23,10 @@ public class Reconfigure : MonoBehaviour {
     }
 
     void ScreenChange() {
-    // The offset is added, not set, so every screen-size event moves the object again, e.g. a 4:3
-    // screen gives 1.7181818 - 1.333 = 0.385 units.
-    gameObject.transform.position += positionDirection * (1.7181818f - (float)Screen.width / Screen.height  );
+    // Only the change from the last offset is added, so the object sits at the current aspect's
+    // offset, e.g. a 4:3 screen gives 1.7181818 - 1.333 = 0.385 units.
+    Vector3 o = positionDirection * (1.7181818f - (float)Screen.width / Screen.height  );
+    gameObject.transform.position += o - offset;
+    offset = o;
     }
 }

@@ -142,7 +142,7 @@ public class TheBatle01Scene : MonoBehaviour {
 		// Uses the top-origin oRec because Event.current.mousePosition is measured from the
 		// top-left.
 		Rect recGlobal = new Rect( oRec.x / FullScreenButton.oScreenW * Screen.width, oRec.y / FullScreenButton.oScreenH * Screen.height, oRec.width / FullScreenButton.oScreenW * Screen.width, oRec.height / FullScreenButton.oScreenH * Screen.height );
-		if( Event.current.type == EventType.MouseUp )
+		if( showButton && Event.current.type == EventType.MouseUp )
 			if( recGlobal.Contains( Event.current.mousePosition ) ){
 				showButton = false;
 				playButtonSound.Play();

@@ -253,7 +253,7 @@ public class BattleTests {
 					Assert.Equal(ignored ? 1 : fifth ? 0.98f : 0.9f, Boss.life, 4);
 					Assert.Equal(ignored || fifth ? state : Boss.State.damage, Boss.state);
 					if (ignored) Assert.Empty(reported);
-					else Assert.Equal(fifth ? (Boss.DamageType.projectile01, (ushort)0) : (charge == 1 ? Boss.DamageType.charge01 : Boss.DamageType.projectile01, (ushort)1), reported[0]);
+					else Assert.Equal((charge == 1 ? Boss.DamageType.charge01 : Boss.DamageType.projectile01, (ushort)(fifth ? 0 : 1)), reported[0]);
 				}
 			}
 		} finally {

@@ -47,12 +47,19 @@ public class CinematicTests {
 
 	[Fact]
 	public void HeadLookFollowsMouseAndArrowsTurnsTheHeadAndSwitchesCameraTargets() {
-		Play play = new Play("HeadLook").Input("0.1 mouse 200 150", "1 press UpArrow", "2 release UpArrow", "3 tap X", "6 tap C").Run(0.9f);
+		Play play = new Play("HeadLook").Input("0.1 mouse 200 150", "1 press UpArrow", "2 release UpArrow", "3 tap X", "6 tap C");
+		Play.Get<Aim>("Figure").effect = 0.5f;
+		play.Run(0.9f);
 		Assert.Equal(4, play.Lines("label").Count);
 		Transform point = GameObject.Find("LookPoint").transform, neck = GameObject.Find("Neck").transform;
 		Assert.Equal(1.5f, point.position.y, 3);
 		Ray ray = Camera.main.ScreenPointToRay(new Vector3(200, 150, 0));
 		Near(ray.origin + ray.direction * (-ray.origin.y / ray.direction.y) + Vector3.up * 1.5f, point.position, 0.01f);
+		// The eye turns half of the look's yaw, here a negative one, toward the point mirrored in z.
+		Transform eye = GameObject.Find("Eye").transform;
+		Quaternion look = Quaternion.LookRotation(eye.position - new Vector3(point.position.x, eye.position.y, -point.position.z));
+		Assert.True(look.eulerAngles.y > 180);
+		Assert.Equal(Quaternion.Angle(Quaternion.identity, look) / 2, Quaternion.Angle(Quaternion.identity, eye.rotation), 0);
 		play.Until(2.1f);
 		Assert.Equal(2.5f, point.position.y, 1);
 		float turned = Vector3.Angle(neck.forward, point.position - neck.position);

@@ -9,10 +9,12 @@ public class EscapeTests {
 
 	[Fact]
 	public void ZPressesPushTheTreeThenTheEndPlaysAndTransformLoads() {
-		Play play = new Play("TheEscape").Input(Taps(15.5f, 40)).Run(14);
+		// Z during the intro counts for nothing.
+		Play play = new Play("TheEscape").Input(Taps(5, 20).Concat(Taps(15.5f, 40)).ToArray()).Run(14);
 		Assert.Equal(new[] { "anim Ben runWoodFall" }, play.Lines("anim"));
-		play.Until(16);
 		OpeningMiniGame game = Play.Get<OpeningMiniGame>("OpeningMiniGame");
+		Assert.Equal(0, Play.Field<float>(game, "count"));
+		play.Until(16);
 		Assert.True(Play.Field<float>(game, "count") > 0);
 		play.Until(25);
 		Assert.Equal(new[] { "anim Ben runWoodFall", "anim Ben pushStart", "anim Ben push", "anim Way Idle", "anim Ben pushFinal", "anim Ben up", "anim Ben ominitrix" }, play.Lines("anim"));
@@ -25,8 +27,10 @@ public class EscapeTests {
 		Play play = new Play("TheEscape").Input(Taps(15.5f, 1)).Until(15.56f);
 		OpeningMiniGame game = Play.Get<OpeningMiniGame>("OpeningMiniGame");
 		float count = Play.Field<float>(game, "count");
-		play.Run(0.2f);
-		Assert.Equal(count - 10 * game.downSpeed, Play.Field<float>(game, "count"), 4);
+		// A tap counts once, on key-down.
+		Assert.InRange(count, game.upSpeed - 4 * game.downSpeed, game.upSpeed);
+		play.Run(0.1f);
+		Assert.Equal(count - 5 * game.downSpeed, Play.Field<float>(game, "count"), 4);
 	}
 
 	[Fact]

@@ -62,12 +62,13 @@ public class MenuTests {
 		play.Run(2);
 		Assert.False(Screen.fullScreen);
 		Assert.True(Play.Get<Renderer>("FullScreenButton").enabled);
+		Assert.Equal(-4, GameObject.Find("HUD").transform.position.x, 4);
 		Assert.Equal(new[] { "screen 1920x1080 full", "screen 945x550 window" }, play.Lines("screen"));
 	}
 
 	[Fact]
 	public void VersusButtonLightsOnHoverIgnoresAClickBesideItAndLoadsSceneOnAClick() {
-		Play play = new Play("TheBatle01").Input("14 mouse 475 260", "15 mouse 100 100", "16 click 100 100", "17 click 475 290").Until(13.6f);
+		Play play = new Play("TheBatle01").Input("10 click 475 290", "14 mouse 475 260", "15 mouse 100 100", "16 click 100 100", "17 click 475 290").Until(13.6f);
 		Assert.Equal(new[] { "anim Ben Jump", "anim Ben Idle" }, play.Lines("anim"));
 		Assert.Null(Camera.main);
 		Assert.True(Play.Get<Camera>("WayBigCam").enabled && Play.Get<Camera>("StinflyCam").enabled);

@@ -36,7 +36,7 @@ public static partial class Levels {
 		GameObject press = Obj("PressZ");
 		OpeningMiniGame game = Obj("OpeningMiniGame").AddComponent<OpeningMiniGame>();
 		game.downSpeed = 0.005f;
-		game.upSpeed = 0.05f;
+		game.upSpeed = 0.1f;
 		game.ben = ben;
 		game.benRoot = Obj("BenRoot", ben.transform).transform;
 		game.benHead = Obj("BenHead", ben.transform, new Vector3(0, 1.6f, 0)).transform;

@@ -56,7 +56,6 @@ namespace UnityEngine {
 		/// <summary>GUI pixels from the top-left.</summary>
 		public Vector2 mousePosition;
 		public KeyCode keyCode;
-		public bool isKey => type == EventType.KeyDown || type == EventType.KeyUp;
 	}
 
 	public static class GUI {
