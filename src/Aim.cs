@@ -28,7 +28,8 @@ public class Aim : MonoBehaviour {
 				
 				Quaternion rot = Quaternion.LookRotation(joint.position - targetPos);
 				// Scales the look angles, taken in -180..180, from zero: effect 0.5 turns a -90° yaw into -45°.
-				desiredEuler = Vector3.Lerp(desiredEuler, new Vector3(Mathf.DeltaAngle(0, rot.eulerAngles.x), Mathf.DeltaAngle(0, rot.eulerAngles.y), Mathf.DeltaAngle(0, rot.eulerAngles.z)), effect);
+				Vector3 lookEuler = rot.eulerAngles;
+				desiredEuler = Vector3.Lerp(desiredEuler, new Vector3(Mathf.DeltaAngle(0, lookEuler.x), Mathf.DeltaAngle(0, lookEuler.y), Mathf.DeltaAngle(0, lookEuler.z)), effect);
 				
 				joint.rotation = Quaternion.Euler(desiredEuler.x, desiredEuler.y, desiredEuler.z);
 			} else {
