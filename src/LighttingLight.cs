@@ -2,12 +2,12 @@ using UnityEngine;
 
 public class LighttingLight : MonoBehaviour{
 	
-	private float oColor;
+	private float oIntensity;
 	public GlowEffect glow;
 	
 	private void Start(){
 		// The starting intensity is kept as the flash peak.
-		oColor = light.intensity;
+		oIntensity = light.intensity;
 		Gameplay.lightingLightEvent += turnOn;
 	}
 	
@@ -29,7 +29,7 @@ public class LighttingLight : MonoBehaviour{
 	
 	private void turnOn(){
 		light.enabled = true;
-		light.intensity = oColor;
+		light.intensity = oIntensity;
 		glow.enabled = true;
 		audio.Play();
 	}
