@@ -18,7 +18,7 @@ public class ScoreManager : MonoBehaviour
 	{
 		score = 0;
 		Gameplay.takeDamageEvent += new Gameplay.TakeDamage(playerDamage);
-		Gameplay.bossDamageEvent += new Gameplay.BossDamage(projectileDamage);
+		Gameplay.bossDamageEvent += new Gameplay.BossDamage(bossDamage);
 		Gameplay.gameWonEvent += new Gameplay.GameWon(setText);
 		Gameplay.gameLoseEvent += new Gameplay.GameLose(setText);
 	}
@@ -26,7 +26,7 @@ public class ScoreManager : MonoBehaviour
 	void OnDestroy()
 	{
 		Gameplay.takeDamageEvent -= new Gameplay.TakeDamage(playerDamage);
-		Gameplay.bossDamageEvent -= new Gameplay.BossDamage(projectileDamage);
+		Gameplay.bossDamageEvent -= new Gameplay.BossDamage(bossDamage);
 		Gameplay.gameWonEvent -= new Gameplay.GameWon(setText);
 		Gameplay.gameLoseEvent -= new Gameplay.GameLose(setText);
 	}
@@ -47,7 +47,7 @@ public class ScoreManager : MonoBehaviour
 		textC.text = score+"";
 	}
 	
-	void projectileDamage( Boss.DamageType type, ushort gravity)
+	void bossDamage( Boss.DamageType type, ushort gravity)
 	{
 		switch( type )
 		{
