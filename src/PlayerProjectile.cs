@@ -23,9 +23,9 @@ public class PlayerProjectile : MonoBehaviour
 		// Parenting to the hit part keeps the splat on it as it moves.
 		splater.transform.parent = collision.transform;
 		
-		iTween.PunchScale(splater.gameObject, iTween.Hash("amount", Vector3.one * 0.05f, "time", 2f));
+		iTween.PunchScale(splater, iTween.Hash("amount", Vector3.one * 0.05f, "time", 2f));
 		// Starts after the 2 s punch so the two tweens don't overlap.
-		iTween.ScaleTo(splater.gameObject, iTween.Hash("scale", Vector3.zero, "time", 2f, "delay", 2.1f , "easetype", iTween.EaseType.linear));
+		iTween.ScaleTo(splater, iTween.Hash("scale", Vector3.zero, "time", 2f, "delay", 2.1f , "easetype", iTween.EaseType.linear));
 		
 		splater.transform.rotation = Quaternion.FromToRotation(Vector3.right, collision.contacts[0].normal);
 		
