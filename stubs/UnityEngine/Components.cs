@@ -1,5 +1,5 @@
 // Engine stand-in: the built-in components. Plain: nothing is drawn or heard, no particles are
-// simulated; animation clips only keep time, and physics is spheres meeting, as DESIGN.md says.
+// simulated; animation clips only keep time, and physics is spheres meeting.
 using System;
 using System.Collections.Generic;
 
